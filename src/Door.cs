@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Door : MonoBehaviour
+{
+	public bool open;
+}

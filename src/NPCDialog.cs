@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class NPCDialog : MonoBehaviour
+{
+	public int blocDisplayed;
+}
