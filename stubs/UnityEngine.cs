@@ -110,7 +110,7 @@ namespace UnityEngine
 		{
 			if (!o) return;
 			o.destroyed = true;
-			if (o is GameObject g) foreach (var child in GameObject.all.Where(c => c.transform.parent == g.transform).ToList()) Destroy(child);
+			if (o is GameObject g) foreach (var child in GameObject.all.Where(c => ReferenceEquals(c.transform.parent, g.transform)).ToList()) Destroy(child);
 		}
 
 		public static Object Instantiate( Object original )
