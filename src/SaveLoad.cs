@@ -337,7 +337,8 @@ public class SaveLoad : MonoBehaviour
 			}
 			else if (line.Contains("[RespawnRotY] = "))
 			{
-				originRot = (int)UnityScript.Lang.UnityBuiltins.parseFloat(line.Replace("[RespawnRotY] = ", string.Empty));
+				stats.respawnRotY = UnityScript.Lang.UnityBuiltins.parseFloat(line.Replace("[RespawnRotY] = ", string.Empty));
+				originRot = (int)stats.respawnRotY;
 			}
 			else if (line.Contains("[MapRespawn] = "))
 			{
