@@ -163,6 +163,72 @@ public class SaveLoadTests
 		Assert.Equal(((Color)loaded.couleurUnie, ((CardGame)carte.GetComponent(typeof(CardGame))).cartes[2]), (material.color, material.mainTexture));
 	}
 
+	private static T Find<T>( string name ) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	[Fact]
+	public void ChangeLevelSavesTheLevelLeftAndAppliesTheSavedStateOfTheNewOne()
+	{
+		Directory.CreateDirectory("Saves/Tester/Foret/Creatures");
+		Directory.CreateDirectory("Saves/Tester/Foret/Triggers");
+		Directory.CreateDirectory("Saves/Tester/Foret/Items");
+		File.WriteAllLines("Saves/Tester/Foret/Creatures/Loup.byd", new[] { "VERSION: 2", "150", "0", "9", "Amical", "4", "True", "---", "False", "12", "Dialogue: 3" });
+		File.WriteAllLines("Saves/Tester/Foret/Triggers/Coffre.byd", new[] { "VERSION: 2", "False", "True", "alreadyUsed" });
+		File.WriteAllLines("Saves/Tester/Foret/Porte.byd", new[] { "VERSION: 2", "False", "False", "ClePorte", "True" });
+		File.WriteAllLines("Saves/Tester/Foret/Lit.byd", new[] { "VERSION: 2", "False", "True", "0", "90", "0", "102", "0", "8" });
+		saveLoad.CreateFileItem(Item("Potion", "Potion7"), "Foret/Items", -1, string.Empty, string.Empty);
+		saveLoad.LoadLevel("Foret", true, false);
+		Program.Run(0);
+		Assert.True(File.Exists("Saves/Tester/Village/Creatures/Loup.byd"));
+		var loup = Find<NPC>("Loup");
+		Assert.Equal((150f, 9f, Faction.Amical, 4f, true), (loup.transform.position.x, loup.transform.position.z, loup.faction, loup.eloignementMaxPosDepart, loup.needingAttention));
+		Assert.Equal((12, 3), (Find<Stats>("Loup").vie.cur, Find<NPCDialog>("Loup").blocDisplayed));
+		var coffre = Find<Trigger>("Coffre");
+		Assert.Equal((false, true, "alreadyUsed"), (coffre.locked, coffre.opened, coffre.keySystemName));
+		Assert.Equal((false, true), (Find<Trigger>("Porte").locked, Find<Door>("Porte").open));
+		var lit = Find<Renderer>("Lit");
+		Assert.Equal((false, true, 90f, 102f), (lit.enabled, Find<Collider>("Lit").isTrigger, lit.transform.eulerAngles.y, lit.transform.position.x));
+		Assert.Null(GameObject.Find("Epee"));
+		Assert.False(StaticVariables.loading);
+		loup.transform.position = new Vector3(160, 0, 0);
+		saveLoad.LoadLevel("Village", true, false);
+		Program.Run(0);
+		saveLoad.LoadLevel("Foret", true, false);
+		Program.Run(0);
+		Assert.Equal((160f, "Potion7"), (Find<NPC>("Loup").transform.position.x, GameObject.Find("Potion7").name));
+		Assert.Null(GameObject.Find("Epee"));
+	}
+
+	[Fact]
+	public void ADeadCreatureComesBackAtFullHealthWhenItsRespawnChanceWinsElseLeavesTheLevel()
+	{
+		saveLoad.SaveLevel();
+		Program.Run(1);
+		File.WriteAllLines("Saves/Tester/Village/Creatures/Loup.byd", new[] { "VERSION: 2", "5", "0", "5", "Hostile", "10", "False", "---", "False", "0", "Dialogue: 0" });
+		Find<NPC>("Loup").percentChanceRespawn = 100;
+		saveLoad.LoadLevel();
+		Program.Run(0);
+		Assert.Equal((30, true), (Find<Stats>("Loup").vie.cur, Find<Inventory>("Loup").respawned));
+		Find<NPC>("Loup").percentChanceRespawn = 0;
+		saveLoad.LoadLevel();
+		Program.Run(0);
+		Assert.Null(GameObject.Find("Loup"));
+	}
+
+	[Fact]
+	public void ADestroyedObjectIsGoneWhenItsLevelIsLoaded()
+	{
+		saveLoad.SaveLevel();
+		Program.Run(1);
+		saveLoad.AddToDestroyed("Lit");
+		saveLoad.LoadLevel();
+		Program.Run(0);
+		Assert.Null(GameObject.Find("Lit"));
+		Assert.Equal(new[] { "Lit" }, File.ReadAllLines("Saves/Tester/Village/destroyed.byd"));
+	}
+
 	[Fact]
 	public void DeleteSaveRemovesTheProfileAndLeavesTheOthers()
 	{
