@@ -288,9 +288,9 @@ namespace UnityEngine
 
 	public enum TextureFormat { ARGB32 }
 
-	public enum FilterMode { Point, Bilinear }
+	public enum FilterMode { Point }
 
-	public enum TextureWrapMode { Repeat, Clamp }
+	public enum TextureWrapMode { Clamp }
 
 	public struct Vector2
 	{

@@ -22,6 +22,7 @@ public class SaveLoadTests
 	{
 		Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
 		PlayerPrefs.SetInt("Language", 0);
+		StaticVariables.Loading(false);
 		Program.Build("Tester");
 		Program.Run(0.5f);
 		saveLoad = Program.saveLoad;
@@ -41,7 +42,7 @@ public class SaveLoadTests
 	}
 
 	/// <summary>
-	/// A new item of that prefab in the level, named after it.
+	/// A new item of that prefab in the level, with that name.
 	/// </summary>
 	private static GameObject Item( string prefab, string name )
 	{
@@ -106,6 +107,15 @@ public class SaveLoadTests
 		Assert.Equal("Casque", inventory.equipement[0].go.name);
 		Assert.Equal(new[] { "Potion", "Potion2" }, inventory.inventaire[3].stackNames);
 		Assert.Null(inventory.inventaire[0].go);
+	}
+
+	[Fact]
+	public void APickedItemLeavesTheLevelIntoTheFirstFreeSlotWhenAnotherItemHoldsItsOwn()
+	{
+		Carry("Potion", "Potion1", 3);
+		Carry("Epee", "Epee7", 3);
+		Assert.Equal(("Potion1", "Epee7"), (inventory.inventaire[3].go.name, inventory.inventaire[0].go.name));
+		Assert.Null(GameObject.Find("Epee7"));
 	}
 
 	[Fact]
