@@ -1138,9 +1138,11 @@ public class SaveLoad : MonoBehaviour
 			var show = files[i];
 			File.Delete(((System.IO.FileSystemInfo)show).FullName);
 		}
-		for ( int i = 0, subDirectoryCount = directory.GetDirectories().Length; i < subDirectoryCount; i++ )
+		// The list is read once: each subfolder is gone once flushed.
+		var subDirectories = directory.GetDirectories();
+		for ( int i = 0, subDirectoryCount = subDirectories.Length; i < subDirectoryCount; i++ )
 		{
-			var subDirectory = directory.GetDirectories()[i];
+			var subDirectory = subDirectories[i];
 			FlushDirectory((string)subDirectory.FullName, true);
 		}
 		if (delete) Directory.Delete(dir);

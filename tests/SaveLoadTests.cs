@@ -243,6 +243,7 @@ public class SaveLoadTests
 	public void DeleteSaveRemovesTheProfileAndLeavesTheOthers()
 	{
 		Directory.CreateDirectory("Saves/A/Village/Items");
+		Directory.CreateDirectory("Saves/A/Inv");
 		Directory.CreateDirectory("Saves/B");
 		File.WriteAllText("Saves/A/player.byd", "x");
 		File.WriteAllText("Saves/A/Village/Items/Epee.byd", "x");
