@@ -86,7 +86,7 @@ public class SaveLoad : MonoBehaviour
 		Inventaire = (Inventory)GetComponent(typeof(Inventory));
 		Timers = (Timer)GetComponent(typeof(Timer));
 		CreateLoadingBackgroundColors();
-		StartCoroutine(ListObjects("SavePos"));
+		if (savePosList == null) StartCoroutine(ListObjects("SavePos"));
 		if (!onPlayer) yield return new WaitForSeconds(0.2f);
 		SetAstucesLoading();
 	}
@@ -795,7 +795,8 @@ public class SaveLoad : MonoBehaviour
 		print("=== SAVING ===");
 		GameObject[] obj = null;
 
-		// Restarting Start refreshes savePosList and clears Saves/%Backup%.
+		// Restarting Start clears Saves/%Backup%. savePosList is kept from the level's load, so a
+		// SavePos destroyed since then is recorded below.
 		StartCoroutine(Start());
 		StaticVariables.saving = true;
 
@@ -874,10 +875,9 @@ public class SaveLoad : MonoBehaviour
 		if (objet.CompareTag("Creature")) fileName = ((string)(("Saves/" + profileName + "/" + levelName + "/Creatures/") + objet.name + ".byd"));
 		else if (objet.CompareTag("Trigger")) fileName = ((string)(("Saves/" + profileName + "/" + levelName + "/Triggers/") + objet.name + ".byd"));
 		else fileName = ((string)(("Saves/" + profileName + "/" + levelName + "/") + objet.name + ".byd"));
-		StreamReader content = null;
 		var savedValue = default(int);
 		if (!File.Exists(fileName)) return;
-		content = File.OpenText(fileName);
+		using var content = File.OpenText(fileName);
 		var fileVersion = UnityScript.Lang.UnityBuiltins.parseInt(content.ReadLine().Replace("VERSION: ", string.Empty));
 		if (objet.CompareTag("Creature"))
 		{
@@ -1348,7 +1348,7 @@ public class SaveLoad : MonoBehaviour
 					if (!loaded)
 					{
 						print((((("Error in " + fileN) + ": ") + ((string)((string)fileContent[1]).Replace("PREFAB: ", string.Empty))) + " n'existe pas"));
-						return;
+						continue;
 					}
 					obj2 = (GameObject)Instantiate(loaded);
 					obj2.name = objN;

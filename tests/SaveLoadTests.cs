@@ -209,6 +209,18 @@ public class SaveLoadTests
 		Program.Run(0);
 		Assert.Equal((160f, "Potion7"), (Find<NPC>("Loup").transform.position.x, GameObject.Find("Potion7").name));
 		Assert.Null(GameObject.Find("Epee"));
+		// An item file whose prefab is missing, read before or after another, leaves the other loaded.
+		var potion = File.ReadAllLines("Saves/Tester/Foret/Items/Potion7.byd");
+		var hache = potion.Select(l => l.Replace("PREFAB: Potion", "PREFAB: Hache")).ToArray();
+		foreach (var (missing, kept) in new[] { ("Potion8", "Potion9"), ("Potion9", "Potion8") })
+		{
+			File.WriteAllLines("Saves/Tester/Foret/Items/" + missing + ".byd", hache);
+			File.WriteAllLines("Saves/Tester/Foret/Items/" + kept + ".byd", potion);
+			saveLoad.LoadLevel();
+			Program.Run(0);
+			Assert.True(GameObject.Find(kept), kept);
+			Object.Destroy(GameObject.Find(kept));
+		}
 	}
 
 	[Fact]
@@ -237,6 +249,16 @@ public class SaveLoadTests
 		Program.Run(0);
 		Assert.Null(GameObject.Find("Lit"));
 		Assert.Equal(new[] { "Lit" }, File.ReadAllLines("Saves/Tester/Village/destroyed.byd"));
+		// A SavePos destroyed in play is recorded by the next save.
+		saveLoad.LoadLevel("Foret", true, false);
+		Program.Run(1);
+		Object.Destroy(GameObject.Find("Lit"));
+		saveLoad.SaveLevel();
+		Program.Run(1);
+		saveLoad.LoadLevel();
+		Program.Run(0);
+		Assert.Null(GameObject.Find("Lit"));
+		Assert.Equal(new[] { "Lit" }, File.ReadAllLines("Saves/Tester/Foret/destroyed.byd"));
 	}
 
 	[Fact]
