@@ -596,7 +596,7 @@ public class SaveLoad : MonoBehaviour
 	public virtual IEnumerator LoadInventory( bool equip )
 	{
 		GetInfos();
-		var path = ((string)(("Saves/" + profileName) + "/Inv/"));
+		var path = "Saves/" + profileName + "/Inv/";
 		if (equip)
 		{
 			print("Loading Equipment");
@@ -632,12 +632,12 @@ public class SaveLoad : MonoBehaviour
 				var fileN = files.Name;
 				if (fileN.Contains(".byd"))
 				{
-					fileContent = File.ReadAllLines((string)(path + fileN));
-					var objN = ((string)fileN).Replace(".byd", string.Empty);
-					var loaded = (GameObject)Resources.Load(("Stuff/" + ((string)((string)fileContent[1]).Replace("PREFAB: ", string.Empty))), typeof(GameObject));
+					fileContent = File.ReadAllLines(path + fileN);
+					var objN = fileN.Replace(".byd", string.Empty);
+					var loaded = (GameObject)Resources.Load("Stuff/" + fileContent[1].Replace("PREFAB: ", string.Empty), typeof(GameObject));
 					if (!loaded)
 					{
-						print((((("Error in " + fileN) + ": ") + ((string)((string)fileContent[1]).Replace("PREFAB: ", string.Empty))) + " n'existe pas"));
+						print("Error in " + fileN + ": " + fileContent[1].Replace("PREFAB: ", string.Empty) + " n'existe pas");
 					}
 					else
 					{
@@ -645,8 +645,8 @@ public class SaveLoad : MonoBehaviour
 						var sObj = (Objet)obj.GetComponent(typeof(Objet));
 						// Stripping "(Clone)" and shortening "DROPED_BY" keeps the name, and so
 						// the next save path, shorter.
-						objN = ((string)objN).Replace("(Clone)", string.Empty);
-						objN = ((string)objN).Replace("DROPED_BY", "D");
+						objN = objN.Replace("(Clone)", string.Empty);
+						objN = objN.Replace("DROPED_BY", "D");
 						obj.name = objN;
 						LoadScriptObjet(obj.transform, fileContent);
 						// quickMode stays on only while this one item is being placed.
@@ -668,9 +668,9 @@ public class SaveLoad : MonoBehaviour
 							var line = fileContent2[j];
 							if (equip)
 							{
-								if (((string)line).Contains("[Equipement slot] = ")) Inventaire.Equip(((string)((string)line).Replace("[Equipement slot] = ", string.Empty)), 0);
+								if (line.Contains("[Equipement slot] = ")) Inventaire.Equip(line.Replace("[Equipement slot] = ", string.Empty), 0);
 							}
-							else if (((string)line).Contains("[Inventory slot] = ")) Inventaire.PickItem(obj.transform, sObj, false, UnityScript.Lang.UnityBuiltins.parseInt(((string)line).Replace("[Inventory slot] = ", string.Empty)));
+							else if (line.Contains("[Inventory slot] = ")) Inventaire.PickItem(obj.transform, sObj, false, UnityScript.Lang.UnityBuiltins.parseInt(line.Replace("[Inventory slot] = ", string.Empty)));
 						}
 						sObj.quickMode = false;
 					}
@@ -696,27 +696,27 @@ public class SaveLoad : MonoBehaviour
 		// with the same name share one file.
 		if (customPath == string.Empty)
 		{
-			if (objet.CompareTag("PickUp")) file = ("Saves/" + profileName + "/" + levelName + "/Items/" + ((string)objet.name) + ".byd");
-			else if (objet.CompareTag("Creature")) file = ("Saves/" + profileName + "/" + levelName + "/Creatures/" + ((string)objet.name) + ".byd");
-			else if (objet.CompareTag("Trigger")) file = ("Saves/" + profileName + "/" + levelName + "/Triggers/" + ((string)objet.name) + ".byd");
-			else file = ("Saves/" + profileName + "/" + levelName + "/" + ((string)objet.name) + ".byd");
+			if (objet.CompareTag("PickUp")) file = "Saves/" + profileName + "/" + levelName + "/Items/" + objet.name + ".byd";
+			else if (objet.CompareTag("Creature")) file = "Saves/" + profileName + "/" + levelName + "/Creatures/" + objet.name + ".byd";
+			else if (objet.CompareTag("Trigger")) file = "Saves/" + profileName + "/" + levelName + "/Triggers/" + objet.name + ".byd";
+			else file = "Saves/" + profileName + "/" + levelName + "/" + objet.name + ".byd";
 		}
-		else if (customFileName != string.Empty) file = ("Saves/" + profileName + "/" + customPath + "/" + customFileName + ".byd");
-		else file = ("Saves/" + profileName + "/" + customPath + "/" + ((string)objet.name) + ".byd");
+		else if (customFileName != string.Empty) file = "Saves/" + profileName + "/" + customPath + "/" + customFileName + ".byd";
+		else file = "Saves/" + profileName + "/" + customPath + "/" + objet.name + ".byd";
 		// Stack entries are saved under their stack names. A clash here means an earlier file of
 		// the same name is overwritten.
 		if (customPath == "Inv" && File.Exists(file)) print((("Error: The file " + file) + " already exists. It's probably caused by two items having the same name"));
 		var path = (Application.dataPath + "/" + file);
 		// 260 characters is the classic Windows path limit. This only warns, and the file is still
 		// written.
-		if (((string)path).Length > 260) print("<color=#848602>" + ((string)objet.name) + "</color> has a too long name !");
-		print(("Saving " + path + " -> " + ((string)path).Length + " chars"));
+		if (path.Length > 260) print("<color=#848602>" + objet.name + "</color> has a too long name !");
+		print("Saving " + path + " -> " + path.Length + " chars");
 		var content = File.CreateText(file);
 		// Every file starts with a VERSION line, and readers parse it before anything else.
 		content.WriteLine((("VERSION: " + currentVersion)));
 		if (objet.CompareTag("PickUp") || customPath == "Inv" || customPath == "Equip")
 		{
-			SaveObjet((object)content, ((Objet)objet.GetComponent(typeof(Objet))));
+			SaveObjet(content, (Objet)objet.GetComponent(typeof(Objet)));
 		}
 		else
 		{
@@ -811,8 +811,8 @@ public class SaveLoad : MonoBehaviour
 		for ( int i = 0, objcount = obj.Length; i < objcount; i++ )
 		{
 			var objects = obj[i];
-			if (objects.GetComponent(typeof(NPC))) CreateFileItem((GameObject)objects);
-			else if (Application.isEditor) print((("Erreur: " + ((string)objects.transform.name)) + " n'est pas une Créature bien que taggé comme tel"));
+			if (objects.GetComponent(typeof(NPC))) CreateFileItem(objects);
+			else if (Application.isEditor) print("Erreur: " + objects.transform.name + " n'est pas une Créature bien que taggé comme tel");
 		}
 		obj = savePosList;
 		if (obj != null)
@@ -820,7 +820,7 @@ public class SaveLoad : MonoBehaviour
 			for ( int j = 0, objcount2 = obj.Length; j < objcount2; j++ )
 			{
 				var objects2 = obj[j];
-				if (objects2) CreateFileItem((GameObject)objects2);
+				if (objects2) CreateFileItem(objects2);
 				else AddToDestroyed(savePosNamesList[j]);
 			}
 		}
@@ -828,33 +828,31 @@ public class SaveLoad : MonoBehaviour
 		for ( int k = 0, objcount3 = obj.Length; k < objcount3; k++ )
 		{
 			var objects3 = obj[k];
-			if (objects3.GetComponent(typeof(Door))) CreateFileItem((GameObject)objects3);
-			else print((((("Erreur: " + ((string)objects3.transform.name)) + " n'est pas une Porte bien que taggé comme tel (root: ") + ((string)objects3.transform.root.name)) + ")"));
+			if (objects3.GetComponent(typeof(Door))) CreateFileItem(objects3);
+			else print("Erreur: " + objects3.transform.name + " n'est pas une Porte bien que taggé comme tel (root: " + objects3.transform.root.name + ")");
 		}
 		obj = FindAndOrderGO("Idole");
 		for ( int l = 0, objcount4 = obj.Length; l < objcount4; l++ )
 		{
 			var objects4 = obj[l];
-			CreateFileItem((GameObject)objects4);
+			CreateFileItem(objects4);
 		}
 		obj = FindAndOrderGO("Trigger");
 		for ( int m = 0, objcount5 = obj.Length; m < objcount5; m++ )
 		{
 			var objects5 = obj[m];
-			if (objects5.GetComponent(typeof(Trigger)) && ((Trigger)objects5.GetComponent(typeof(Trigger))).isSaved) CreateFileItem((GameObject)objects5);
+			if (objects5.GetComponent(typeof(Trigger)) && ((Trigger)objects5.GetComponent(typeof(Trigger))).isSaved) CreateFileItem(objects5);
 		}
 		obj = FindAndOrderGO("PickUp");
 		for ( int n = 0, objcount6 = obj.Length; n < objcount6; n++ )
 		{
 			var item = obj[n];
-			if (item.GetComponent(typeof(Objet))) CreateFileItem((GameObject)item);
+			if (item.GetComponent(typeof(Objet))) CreateFileItem(item);
 		}
 		// Backups go to Saves/<profile>/%Backup%/<MM-dd-yyyy>/, so every save on the same day
 		// overwrites that day's copy.
 		var date = DateTime.Now.ToString("MM-dd-yyyy");
-		var p1 = ((string)(("Saves/" + profileName)));
-		var p2 = ((string)(("Saves/" + profileName + "/%Backup%/" + date + "/")));
-		CopyDirectory((string)p1, (string)p2);
+		CopyDirectory("Saves/" + profileName, "Saves/" + profileName + "/%Backup%/" + date + "/");
 
 		// saving stays true for 0.2 s after the files are written.
 		yield return new WaitForSeconds(0.2f);
@@ -871,9 +869,9 @@ public class SaveLoad : MonoBehaviour
 	{
 		if (objet.GetComponent(typeof(Trigger)) && !((Trigger)objet.GetComponent(typeof(Trigger))).isSaved) return;
 		GetInfos();
-		if (objet.CompareTag("Creature")) fileName = ((string)(("Saves/" + profileName + "/" + levelName + "/Creatures/") + objet.name + ".byd"));
-		else if (objet.CompareTag("Trigger")) fileName = ((string)(("Saves/" + profileName + "/" + levelName + "/Triggers/") + objet.name + ".byd"));
-		else fileName = ((string)(("Saves/" + profileName + "/" + levelName + "/") + objet.name + ".byd"));
+		if (objet.CompareTag("Creature")) fileName = "Saves/" + profileName + "/" + levelName + "/Creatures/" + objet.name + ".byd";
+		else if (objet.CompareTag("Trigger")) fileName = "Saves/" + profileName + "/" + levelName + "/Triggers/" + objet.name + ".byd";
+		else fileName = "Saves/" + profileName + "/" + levelName + "/" + objet.name + ".byd";
 		var savedValue = default(int);
 		if (!File.Exists(fileName)) return;
 		using var content = File.OpenText(fileName);
@@ -1043,7 +1041,7 @@ public class SaveLoad : MonoBehaviour
 			StartCoroutine(LoadInventory(true));
 			StartCoroutine(LoadInventory(false));
 		}
-		var dir = ((string)(("Saves/" + profileName + "/") + newLevel));
+		var dir = "Saves/" + profileName + "/" + newLevel;
 		if (Directory.Exists(dir))
 		{
 			print("Loading Creatures");
@@ -1051,37 +1049,37 @@ public class SaveLoad : MonoBehaviour
 			for ( int i = 0, objcount = obj.Length; i < objcount; i++ )
 			{
 				var element = obj[i];
-				if (!element.GetComponent(typeof(NPC))) print(("Erreur: " + ((string)element.name)) + " est taggué comme Creature mais n'a pas de NPC.js");
-				else LoadObject((GameObject)element);
+				if (!element.GetComponent(typeof(NPC))) print("Erreur: " + element.name + " est taggué comme Creature mais n'a pas de NPC.js");
+				else LoadObject(element);
 			}
 			print("Loading Doors");
 			obj = FindAndOrderGO("Door");
 			for ( int j = 0, objcount2 = obj.Length; j < objcount2; j++ )
 			{
 				var element2 = obj[j];
-				if (element2.GetComponent(typeof(Door))) LoadObject((GameObject)element2);
+				if (element2.GetComponent(typeof(Door))) LoadObject(element2);
 			}
 			print("Loading Triggers");
 			obj = FindAndOrderGO("Trigger");
 			for ( int k = 0, objcount3 = obj.Length; k < objcount3; k++ )
 			{
 				var element3 = obj[k];
-				if (element3.GetComponent(typeof(Trigger)) && ((Trigger)element3.GetComponent(typeof(Trigger))).isSaved) LoadObject((GameObject)element3);
+				if (element3.GetComponent(typeof(Trigger)) && ((Trigger)element3.GetComponent(typeof(Trigger))).isSaved) LoadObject(element3);
 			}
 			print("Loading SavePos objects");
 			obj = savePosList;
 			if (obj == null || obj.Length == 0) obj = FindAndOrderGO("SavePos");
 			for ( int l = 0, objcount4 = obj.Length; l < objcount4; l++ )
 			{
-			    if (MustBeDestroyed((string)obj[l].name))continue;
-			    LoadObject((GameObject)obj[l]);
+			    if (MustBeDestroyed(obj[l].name))continue;
+			    LoadObject(obj[l]);
 			}
 			print("Loading Idoles");
 			obj = FindAndOrderGO("Idole");
 			for ( int m = 0, objcount5 = obj.Length; m < objcount5; m++ )
 			{
 				var element5 = obj[m];
-				LoadObject((GameObject)element5);
+				LoadObject(element5);
 			}
 			print("Loading items");
 			LoadItems();
@@ -1099,7 +1097,7 @@ public class SaveLoad : MonoBehaviour
 	public virtual void DeleteSave( string folder )
 	{
 		System.IO.Directory.CreateDirectory(("Saves/" + folder));
-		FlushDirectory((string)("Saves/" + folder), true);
+		FlushDirectory("Saves/" + folder, true);
 	}
 
 	/// <summary>
@@ -1120,7 +1118,7 @@ public class SaveLoad : MonoBehaviour
 		{
 			var folders = Directory.GetDirectories(sourcePath)[i];
 			folder = Path.Combine(destPath, Path.GetFileName(folders));
-			if (!folders.Contains("%Backup%")) CopyDirectory((string)folders, folder);
+			if (!folders.Contains("%Backup%")) CopyDirectory(folders, folder);
 		}
 	}
 
@@ -1135,14 +1133,14 @@ public class SaveLoad : MonoBehaviour
 		for ( int i = 0, filescount = files.Length; i < filescount; i++ )
 		{
 			var show = files[i];
-			File.Delete(((System.IO.FileSystemInfo)show).FullName);
+			File.Delete(show.FullName);
 		}
 		// The list is read once: each subfolder is gone once flushed.
 		var subDirectories = directory.GetDirectories();
 		for ( int i = 0, subDirectoryCount = subDirectories.Length; i < subDirectoryCount; i++ )
 		{
 			var subDirectory = subDirectories[i];
-			FlushDirectory((string)subDirectory.FullName, true);
+			FlushDirectory(subDirectory.FullName, true);
 		}
 		if (delete) Directory.Delete(dir);
 	}
@@ -1162,11 +1160,11 @@ public class SaveLoad : MonoBehaviour
 		GameObject[] objets = null;
 		var D = new UnityScript.Lang.Array();
 		var E = new UnityScript.Lang.Array();
-		objets = GameObject.FindGameObjectsWithTag((string)tagObj);
+		objets = GameObject.FindGameObjectsWithTag(tagObj);
 		for ( int i = 0, objetscount = objets.Length; i < objetscount; i++ )
 		{
 			var objet = objets[i];
-			D.Push((string)objet.name);
+			D.Push(objet.name);
 		}
 		D.Sort();
 		if (Application.isEditor)
@@ -1185,7 +1183,7 @@ public class SaveLoad : MonoBehaviour
 			for ( int l = 0, objetscount2 = objets.Length; l < objetscount2; l++ )
 			{
 				var balise = objets[l];
-				if ((string)balise.name == element) E.Push((GameObject)balise);
+				if (balise.name == element) E.Push(balise);
 			}
 		}
 		return (GameObject[])E.ToBuiltin(typeof(GameObject));
@@ -1241,7 +1239,7 @@ public class SaveLoad : MonoBehaviour
 	public virtual void LoadScriptObjet( Transform trans, string[] fileContent )
 	{
 		var objScript = (Objet)trans.GetComponent(typeof(Objet));
-		var fileVersion = UnityScript.Lang.UnityBuiltins.parseInt(((string)fileContent[0]).Replace("VERSION: ", string.Empty));
+		var fileVersion = UnityScript.Lang.UnityBuiltins.parseInt(fileContent[0].Replace("VERSION: ", string.Empty));
 		var posX = default(float);
 		var posY = default(float);
 		var posZ = default(float);
@@ -1300,7 +1298,7 @@ public class SaveLoad : MonoBehaviour
 		var cardScript = (CardGame)trans.GetComponent(typeof(CardGame));
 		if (cardScript && fileVersion >= 1)
 		{
-			cardScript.numCard = (int)UnityScript.Lang.UnityBuiltins.parseInt(fileContent[33]);
+			cardScript.numCard = UnityScript.Lang.UnityBuiltins.parseInt(fileContent[33]);
 			cardScript.Start();
 		}
 	}
@@ -1313,7 +1311,7 @@ public class SaveLoad : MonoBehaviour
 	public virtual void LoadItems()
 	{
 		GetInfos();
-		var path = ((string)(("Saves/" + profileName) + "/" + levelName + "/Items/"));
+		var path = "Saves/" + profileName + "/" + levelName + "/Items/";
 		if (!Directory.Exists(path)) return;
 		var info = new System.IO.DirectoryInfo(path);
 		var fileInfo = info.GetFiles();
@@ -1323,9 +1321,9 @@ public class SaveLoad : MonoBehaviour
 		for ( int i = 0, savedObjectscount = savedObjects.Length; i < savedObjectscount; i++ )
 		{
 			var obj3 = savedObjects[i];
-			if (File.Exists(((string)(path + obj3.name) + ".byd")))
+			if (File.Exists(path + obj3.name + ".byd"))
 			{
-				fileContent = File.ReadAllLines((string)(path + obj3.name) + ".byd");
+				fileContent = File.ReadAllLines(path + obj3.name + ".byd");
 				LoadScriptObjet(obj3.transform, fileContent);
 			}
 			else Destroy(obj3);
@@ -1336,17 +1334,17 @@ public class SaveLoad : MonoBehaviour
 			var fileN = files.Name;
 			if (fileN.Contains(".byd"))
 			{
-				fileContent = File.ReadAllLines((string)(path + fileN));
-				var objN = ((string)fileN).Replace(".byd", string.Empty);
+				fileContent = File.ReadAllLines(path + fileN);
+				var objN = fileN.Replace(".byd", string.Empty);
 				var obj2 = GameObject.Find(objN);
 				if (!obj2)
 				{
-					var r = ("Stuff/" + ((string)((string)fileContent[1]).Replace("PREFAB: ", string.Empty)));
+					var r = "Stuff/" + fileContent[1].Replace("PREFAB: ", string.Empty);
 					print("Loading resource " + r);
 					var loaded = (GameObject)Resources.Load(r, typeof(GameObject));
 					if (!loaded)
 					{
-						print((((("Error in " + fileN) + ": ") + ((string)((string)fileContent[1]).Replace("PREFAB: ", string.Empty))) + " n'existe pas"));
+						print("Error in " + fileN + ": " + fileContent[1].Replace("PREFAB: ", string.Empty) + " n'existe pas");
 						continue;
 					}
 					obj2 = (GameObject)Instantiate(loaded);
@@ -1420,7 +1418,7 @@ public class SaveLoad : MonoBehaviour
 			StaticVariables.Loading(true);
 			loadingAlpha = 1;
 		}
-		else if (Application.isEditor) print(("SaveLoad from GameObject " + ((string)gameObject.name)) + "can't display a loadingScreen");
+		else if (Application.isEditor) print("SaveLoad from GameObject " + gameObject.name + "can't display a loadingScreen");
 	}
 
 	/// <summary>
@@ -1452,7 +1450,7 @@ public class SaveLoad : MonoBehaviour
 			GetInfos();
 			StartCoroutine(SaveLevel(false));
 		}
-		((Camera)GameObject.FindWithTag("MainCamera").GetComponent<Camera>()).enabled = true;
+		GameObject.FindWithTag("MainCamera").GetComponent<Camera>().enabled = true;
 		loading = false;
 		StaticVariables.Loading(false);
 	}
