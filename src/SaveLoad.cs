@@ -135,8 +135,8 @@ public class SaveLoad : MonoBehaviour
 	/// </summary>
 	public virtual void AddToDestroyed( string objName )
 	{
-		var filee = ((("Saves/" + profileName + "/") + levelName + "/destroyed.byd"));
-		File.AppendAllText(filee, (objName + "\n"));
+		var file = ((("Saves/" + profileName + "/") + levelName + "/destroyed.byd"));
+		File.AppendAllText(file, (objName + "\n"));
 	}
 
 	/// <summary>
@@ -145,10 +145,10 @@ public class SaveLoad : MonoBehaviour
 	/// </summary>
 	public virtual bool MustBeDestroyed( string objName )
 	{
-		var filee = ((("Saves/" + profileName + "/") + levelName + "/destroyed.byd"));
-		if (File.Exists(filee))
+		var file = ((("Saves/" + profileName + "/") + levelName + "/destroyed.byd"));
+		if (File.Exists(file))
 		{
-			var savedObj = File.ReadAllLines(filee);
+			var savedObj = File.ReadAllLines(file);
 			for ( var i = 0; i < savedObj.Length; i++ )
 			{
 				if (savedObj[i] == objName)
@@ -237,11 +237,11 @@ public class SaveLoad : MonoBehaviour
 		stream.Close();
 		file = (("Saves/" + profileName) + "/switches.byd");
 		stream = File.CreateText(file);
-		var Sw = (Switches)GetComponent(typeof(Switches));
+		var switches = (Switches)GetComponent(typeof(Switches));
 		
-		for ( var i = 0; i < Sw.switches.length; i++ )
+		for ( var i = 0; i < switches.switches.length; i++ )
 		{
-			stream.WriteLine(Sw.switches[i]);
+			stream.WriteLine(switches.switches[i]);
 		}
 		stream.Close();
 		print("Saving inventory");
@@ -1132,8 +1132,8 @@ public class SaveLoad : MonoBehaviour
 		var files = directory.GetFiles();
 		for ( int i = 0, filescount = files.Length; i < filescount; i++ )
 		{
-			var show = files[i];
-			File.Delete(show.FullName);
+			var file = files[i];
+			File.Delete(file.FullName);
 		}
 		// The list is read once: each subfolder is gone once flushed.
 		var subDirectories = directory.GetDirectories();
@@ -1158,35 +1158,35 @@ public class SaveLoad : MonoBehaviour
 	public virtual GameObject[] FindAndOrderGO( string tagObj )
 	{
 		GameObject[] objets = null;
-		var D = new UnityScript.Lang.Array();
-		var E = new UnityScript.Lang.Array();
+		var names = new UnityScript.Lang.Array();
+		var ordered = new UnityScript.Lang.Array();
 		objets = GameObject.FindGameObjectsWithTag(tagObj);
 		for ( int i = 0, objetscount = objets.Length; i < objetscount; i++ )
 		{
 			var objet = objets[i];
-			D.Push(objet.name);
+			names.Push(objet.name);
 		}
-		D.Sort();
+		names.Sort();
 		if (Application.isEditor)
 		{
-			for ( int i = 0; i < D.length; i++ )
+			for ( int i = 0; i < names.length; i++ )
 			{
-				for ( int j = 0; j < D.length; j++ )
+				for ( int j = 0; j < names.length; j++ )
 				{
-					if (i != j && (string)D[i] == (string)D[j]) print("Erreur: " + D[i] + " ont un nom identique alors qu'ils vont etre sauvegardés !");
+					if (i != j && (string)names[i] == (string)names[j]) print("Erreur: " + names[i] + " ont un nom identique alors qu'ils vont etre sauvegardés !");
 				}
 			}
 		}
-		for ( int k = 0; k < D.length; k++ )
+		for ( int k = 0; k < names.length; k++ )
 		{
-			var element = (string)D[k];
+			var element = (string)names[k];
 			for ( int l = 0, objetscount2 = objets.Length; l < objetscount2; l++ )
 			{
 				var balise = objets[l];
-				if (balise.name == element) E.Push(balise);
+				if (balise.name == element) ordered.Push(balise);
 			}
 		}
-		return (GameObject[])E.ToBuiltin(typeof(GameObject));
+		return (GameObject[])ordered.ToBuiltin(typeof(GameObject));
 	}
 
 	/// <summary>
