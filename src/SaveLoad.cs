@@ -747,7 +747,7 @@ public class SaveLoad : MonoBehaviour
 				if (objet.GetComponent<Renderer>()) content.WriteLine(objet.GetComponent<Renderer>().enabled);
 				if (objet.GetComponent<Collider>()) content.WriteLine(objet.GetComponent<Collider>().isTrigger);
 				var pos = objet.transform;
-				content.WriteLine((pos.eulerAngles.x * 1));
+				content.WriteLine(pos.eulerAngles.x);
 				content.WriteLine(pos.eulerAngles.y);
 				content.WriteLine(pos.eulerAngles.z);
 				content.WriteLine(pos.localPosition.x);
